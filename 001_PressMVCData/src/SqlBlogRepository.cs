@@ -7,17 +7,24 @@ namespace Press.MVC.Data
 	public class SqlBlogRepository : IBlogRepository
 	{
 		/// <summary>
-		/// Only the data-context constructor sets this field, and every query method reads it. The
-		/// save and delete methods open their own context instead.
+		/// Every query method reads this field. The save and delete methods open their own context
+		/// instead.
 		/// </summary>
 		LinqBlogDataContext _db;
 		public SqlBlogRepository()
+			: this(new LinqBlogDataContext())
 		{
 		}
 
 		public SqlBlogRepository(LinqBlogDataContext dataContext)
 		{
 			this._db = dataContext;
+		}
+
+		public IQueryable<Blog> GetBlogs()
+		{
+			return from b in _db.Blogs
+				   select new Blog { ID = b.BlogID, Name = b.Name, SubTitle = b.SubTitle, ShortName = b.ShortName };
 		}
 
 		public IQueryable<Post> GetPosts()
@@ -109,6 +116,7 @@ namespace Press.MVC.Data
                     reoPost.BlogId = post.BlogId;
                     reoPost.AllowComments = post.AllowComments;
                     reoPost.Timestamp = post.Timestamp;
+                    reoPost.PostCategoryID = post.PostCategoryID;
 
                     // PostID stays 0 only on a new, untracked entity. A loaded row is tracked, so
                     // changing its fields is enough for an update.
