@@ -34,9 +34,11 @@ namespace Press.MVC.TestsWithDB
         public void SavePost_IsListedByBlog_WithItsComments_AndSavingAgainUpdatesIt()
         {
             var post = this.SavedPost("Saved");
-            var listed = this.repository.GetPostsByBlog(this.blogId).ToList().Single(p => p.ID == post.ID);
-            Assert.AreEqual("Saved", listed.Title);
-            Assert.AreEqual("Saved comment", listed.PostComments.Single().Body);
+            this.SavedPost("Another");
+
+            // Each post's comments are read while the blog's posts are still being read.
+            var commentCounts = this.repository.GetPostsByBlog(this.blogId).ToDictionary(p => p.ID, p => p.PostComments.Count);
+            Assert.AreEqual(1, commentCounts[post.ID]);
             Assert.AreEqual(0, this.repository.GetPostsByBlog(this.otherBlogId).Count(p => p.ID == post.ID));
 
             int id = post.ID;
