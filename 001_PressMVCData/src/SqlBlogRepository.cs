@@ -57,7 +57,10 @@ namespace Press.MVC.Data
                                     ID = pc.CommentID,
                                     PostID = pc.PostID,
                                     Author = pc.Author,
-                                    Body = pc.Body
+                                    Body = pc.Body,
+                                    CreatedOn = pc.Timestamp.Value,
+                                    Email = pc.Email,
+                                    Title = pc.Title
                                 }).AsQueryable();
 			return postComments;
 		}

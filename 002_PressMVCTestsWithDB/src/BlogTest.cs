@@ -56,7 +56,7 @@ namespace Press.MVC.TestsWithDB
         public void BlogService_Returns_NoSingleBlogByShortName()
         {
             var blog = this.blogService.GetBlog("stampblogasdfsadf");
-            Assert.IsNotNull(blog);
+            Assert.IsNull(blog);
         }
     }
 }

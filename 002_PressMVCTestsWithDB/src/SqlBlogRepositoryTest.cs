@@ -67,10 +67,13 @@ namespace Press.MVC.TestsWithDB
         public void SavePostComment_IsListedByPost()
         {
             var post = this.SavedPost("Commented");
-            this.repository.SavePostComment(new PostComment { PostID = post.ID, Author = "Ann", Body = "Second" });
+            this.repository.SavePostComment(new PostComment { PostID = post.ID, Author = "Ann", Body = "Second", Email = "ann@example.org", Title = "Re", CreatedOn = new System.DateTime(2026, 1, 2) });
             var comments = this.repository.GetPostComments(post.ID).ToList();
             CollectionAssert.AreEqual(new[] { "Commented comment", "Second" }, comments.Select(c => c.Body).ToList());
             Assert.AreEqual("Ann", comments[1].Author);
+            Assert.AreEqual("ann@example.org", comments[1].Email);
+            Assert.AreEqual("Re", comments[1].Title);
+            Assert.AreEqual(new System.DateTime(2026, 1, 2), comments[1].CreatedOn);
         }
 
         [TestMethod]

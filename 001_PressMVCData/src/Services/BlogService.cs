@@ -13,7 +13,7 @@ namespace Press.MVC.Services
 
 		public Blog GetBlog(string shortName)
 		{
-			return _repository.GetBlogs().Where(b => b.ShortName == shortName).SingleOrDefault() ?? new Blog();
+			return _repository.GetBlogs().Where(b => b.ShortName == shortName).SingleOrDefault();
 		}
 	}
 }
