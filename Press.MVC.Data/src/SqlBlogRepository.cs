@@ -29,10 +29,9 @@ namespace Press.MVC.Data
 
 		public IQueryable<Post> GetPosts()
 		{
-			IQueryable<Post> posts;
             // Nothing runs against the database until the result is enumerated. Each post's
             // comments come from a query composed per row, keyed by its PostID.
-            posts = (from p in _db.Posts
+            return from p in _db.Posts
                        let comments = GetPostComments(p.PostID)
                        select new Post {
                            ID = p.PostID,
@@ -44,14 +43,12 @@ namespace Press.MVC.Data
                            AllowComments = p.AllowComments.Value,
                            PostCategoryID = p.PostCategoryID,
                            PostComments = new LazyList<PostComment>(comments)
-                       }).AsQueryable();
-			return posts;
+                       };
 		}
 
 		public IQueryable<PostComment> GetPostComments()
 		{
-			IQueryable<PostComment> postComments;
-            postComments = (from pc in _db.Comments
+            return from pc in _db.Comments
                                 select new PostComment
                                 {
                                     ID = pc.CommentID,
@@ -61,14 +58,12 @@ namespace Press.MVC.Data
                                     CreatedOn = pc.Timestamp.Value,
                                     Email = pc.Email,
                                     Title = pc.Title
-                                }).AsQueryable();
-			return postComments;
+                                };
 		}
 
 		public IQueryable<PostCategory> GetPostCategories()
 		{
-			IQueryable<PostCategory> categories;
-            categories = from pcat in _db.PostCategories
+            return from pcat in _db.PostCategories
                 let posts = this.GetPostsByCategory(pcat.PostCategoryID)
                     select new PostCategory {
                                                     ID = pcat.PostCategoryID,
@@ -77,7 +72,6 @@ namespace Press.MVC.Data
                                                 ,
                                                 BlogId = pcat.BlogID
                                                 };
-			return categories;
 		}
 
 		public IQueryable<PostComment> GetPostComments(int postId)
