@@ -168,7 +168,7 @@ namespace Press.MVC.Data
                 {
                     Press.MVC.Data.DataAccess.SqlServer.Comment dataSource;
                     if (postComment.ID > 0)
-                        dataSource = _db.Comments.Where(postcomment => postcomment.CommentID == postComment.ID).SingleOrDefault() ?? new Press.MVC.Data.DataAccess.SqlServer.Comment();
+                        dataSource = _db.Comments.Where(pc => pc.CommentID == postComment.ID).SingleOrDefault() ?? new Press.MVC.Data.DataAccess.SqlServer.Comment();
                     else
                         dataSource = new Press.MVC.Data.DataAccess.SqlServer.Comment();
                     dataSource.PostID = postComment.PostID;
